@@ -1,0 +1,7 @@
+namespace Zaltenor.Mail
+{
+    /// <summary>
+    /// Kinds of mail address; SMTP is zero, the default value.
+    /// </summary>
+    public enum MailAddressType { SMTP, Exchange };
+}
