@@ -239,11 +239,11 @@ internal sealed class MailPrinter
 								break;
 							}
 							n ++;
-							Marshal.ReleaseComObject(att);
+							if (Marshal.IsComObject(att)) Marshal.ReleaseComObject(att);
 						}
 					}
 				}
-				Marshal.ReleaseComObject(atts);
+				if (Marshal.IsComObject(atts)) Marshal.ReleaseComObject(atts);
 			}
 			catch // don't allow bad stuff to prevent print preview 
 			{

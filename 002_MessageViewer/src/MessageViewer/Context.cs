@@ -166,6 +166,9 @@ namespace MessageViewer
 			{
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(false);
+				Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(_Application_ThreadException);
+				AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(_AppDomain_UnhandledException);
+				Application.Idle += new EventHandler(_Application_Idle);
 				// Releasing the licence skips splash, updater and the COM library; Run then
 				// deactivates and returns without a form.
 				if (Context.ReleaseLicense)

@@ -63,6 +63,7 @@ namespace MessageViewer.GUI
         private static void ReleaseComObjectAllRef(object o)
         {
             int res;
+            if (!System.Runtime.InteropServices.Marshal.IsComObject(o)) return;
             do
             {
                 res = System.Runtime.InteropServices.Marshal.ReleaseComObject(o);

@@ -183,7 +183,7 @@ namespace MessageViewer.License
 			{
 				// A key that validates and clears the flag goes through the two-argument overload
 				// with an empty PC key; validation errors fall through to plain activation.
-				if (_qlm.Validator.ValidateSerialKey(key, string.Empty, ref regSnNotPoint))
+				if (_qlm.Validator.ValidateLicenseKey(key, string.Empty, ref regSnNotPoint))
 				{
 					if (!regSnNotPoint)
 					{
