@@ -400,7 +400,8 @@ namespace MessageViewer
 		}
 		private static void OnLogInfo(string message)
 		{
-			System.IO.File.AppendAllText(Watcher.LogFile, message + Environment.NewLine);				
+			// No file when the log file dialog was cancelled: the lines are then dropped.
+			if (Watcher.LogStarted) { System.IO.File.AppendAllText(Watcher.LogFile, message + Environment.NewLine); }
 		}
 		private static void _OnPostEvent()
 		{
