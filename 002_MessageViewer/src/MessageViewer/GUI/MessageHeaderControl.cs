@@ -169,6 +169,8 @@ namespace MessageViewer.GUI
                     catch
                     {
                     }
+                    attTable += "<tr><td>" + _PrepareToHtmlTags(name) + "</td></tr>";
+                    num++;
                 }
 
                 attTable += "</table></td></tr></table>";
@@ -253,9 +255,9 @@ namespace MessageViewer.GUI
 
             string wrap = "<tr><td width='50' valign='top'><font color='black'>";
             wrap += field;
-            wrap += "</font></td<td valign='top'>";
+            wrap += "</font></td><td valign='top'>";
             wrap += _PrepareToHtmlTags(recip);
-            wrap += "</td</tr>";
+            wrap += "</td></tr>";
 
             return wrap;
         }
