@@ -222,7 +222,10 @@ namespace MessageViewer.GUI
 
                     // Transport header takes priority over plain text when choosing which view
                     // item to check. The three items share GroupIndex 1, so checking one unchecks
-                    // the others.
+                    // the others. Checking an item runs its handler, which saves its choice: the
+                    // saved choice is put back after, so a format switch or a silent start holds for
+                    // this start only.
+                    bool savedPlain = Context.Settings.PlainTextBody, savedHeader = Context.Settings.TransportHeader;
                     if (Context.TransportHeader)
                     {
                         barCheckItemTransportHeader.Checked = true;
@@ -237,6 +240,8 @@ namespace MessageViewer.GUI
                     }
 
                     barCheckItemPlainText.Checked = Context.PlainTextBody;
+                    Context.Settings.PlainTextBody = savedPlain;
+                    Context.Settings.TransportHeader = savedHeader;
                     // The view control gets the flags before any mail is deployed, so the first
                     // message renders in the restored mode.
                     messageViewControl.PlainTextBody = Context.PlainTextBody;
@@ -260,6 +265,9 @@ namespace MessageViewer.GUI
             try
             {
                 Context.Settings.MainFormSize = this.Size;
+                // The place is kept only from the normal state: a minimized or maximized form's
+                // place is not where it is restored to.
+                if (FormWindowState.Normal == this.WindowState) { Context.Settings.MainFormLocation = this.Location; }
                 // The window state is saved as is, including Minimized. LoadSettings turns a saved
                 // Minimized state into Normal.
                 Context.Settings.MainFormState = this.WindowState;
