@@ -8,6 +8,13 @@ if [ ! -f "$exe" ] || [ -n "$(cd "$root" && find 001_ZaltenorSmartFormats 002_Me
 	(cd "$root" && dotnet build MessageViewer.sln -c Release >&2)
 fi
 export MONO_IOMAP=all
+# The viewer takes any argument that starts with '/' for a switch: an existing file is passed relative.
+args=()
+for a in "$@"; do
+	if [[ "$a" == /* && -f "$a" ]]; then a="$(realpath --relative-to=. "$a")"; fi
+	args+=("$a")
+done
+set -- "${args[@]+"${args[@]}"}"
 if [ -z "${DISPLAY:-}" ]; then
 	exec xvfb-run -a -s "-screen 0 1280x1024x24" mono "$exe" "$@"
 fi
