@@ -102,4 +102,35 @@ internal static class Viewer
 		});
 		return seen;
 	}
+
+	/// <summary>
+	/// As Windows(action), but one window a pass, the newest, and each is first offered once to
+	/// answer: a window it takes (true) is left open for what answer started (typing, a click
+	/// through BeginInvoke); the windows that opens are newer, so they go first, and the taken
+	/// window is reported and closed once it is the newest again.
+	/// </summary>
+	public static List<string> Windows(Action action, Func<Form, bool> answer)
+	{
+		List<string> seen = new List<string>();
+		HashSet<Form> offered = new HashSet<Form>();
+		Run(() =>
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				Form f = System.Linq.Enumerable.LastOrDefault(System.Linq.Enumerable.Cast<Form>(Application.OpenForms), o => o != _form && o.Visible);
+				if (f == null || (offered.Add(f) && answer(f)))
+				{
+					return;
+				}
+				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+				seen.Add(f.GetType().Name + ": " + f.Text + ": " + (text == null ? "" : text.GetValue(f)));
+				f.Close();
+			};
+			timer.Start();
+			try { action(); }
+			finally { timer.Dispose(); }
+		});
+		return seen;
+	}
 }
