@@ -120,6 +120,36 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheBodyFormatIsRestoredOnTheNextStart()
+	{
+		Viewer.Run(() =>
+		{
+			bool defined = Context.PlainTextFormatDefined, savedPlain = Context.Settings.PlainTextBody, savedHeader = Context.Settings.TransportHeader;
+			try
+			{
+				// PlainTextBody is a roaming setting, which Mono keeps apart from the others
+				Context.PlainTextFormatDefined = false;
+				Context.Settings.PlainTextBody = true;
+				Context.Settings.TransportHeader = false;
+				Context.Settings.Save();
+				Context.Settings.Reload();
+				Assert.True(Context.Settings.PlainTextBody);
+				using (MainForm next = OpenTests.NextStart())
+				{
+					Assert.True(OpenTests.Field<MessageViewControl>(next, "messageViewControl").PlainTextBody);
+				}
+			}
+			finally
+			{
+				Context.PlainTextFormatDefined = defined;
+				Context.Settings.PlainTextBody = savedPlain;
+				Context.Settings.TransportHeader = savedHeader;
+				Context.Settings.Save();
+			}
+		});
+	}
+
+	[Fact]
 	public void AHandledErrorGivesTheErrorBox()
 	{
 		List<string> seen = Viewer.Windows(() => Context.OpenMailFile(Viewer.Data("missing.msg")));
