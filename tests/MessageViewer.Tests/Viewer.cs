@@ -80,31 +80,11 @@ internal static class Viewer
 	/// </summary>
 	public static List<string> Windows(Action action)
 	{
-		List<string> seen = new List<string>();
-		Run(() =>
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form f in System.Linq.Enumerable.ToList(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
-				{
-					if (f != _form && f.Visible)
-					{
-						FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-						seen.Add(f.GetType().Name + ": " + f.Text + ": " + (text == null ? "" : text.GetValue(f)));
-						f.Close();
-					}
-				}
-			};
-			timer.Start();
-			try { action(); }
-			finally { timer.Dispose(); }
-		});
-		return seen;
+		return Windows(action, f => false);
 	}
 
 	/// <summary>
-	/// As Windows(action), but one window a pass, the newest, and each is first offered once to
+	/// As Windows(action), one window a pass, the newest, each first offered once to
 	/// answer: a window it takes (true) is left open for what answer started (typing, a click
 	/// through BeginInvoke); the windows that opens are newer, so they go first, and the taken
 	/// window is reported and closed once it is the newest again.
