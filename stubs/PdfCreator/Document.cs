@@ -129,7 +129,6 @@ namespace Winnovative.PdfCreator
 
         public string UserPassword { get; set; }
 
-        public string OwnerPassword { get; set; }
     }
 
     public class ViewerPreferences
@@ -316,13 +315,6 @@ namespace Winnovative.PdfCreator
             }
         }
 
-        public byte[] Save()
-        {
-            MemoryStream ms = new MemoryStream();
-            this.Save(ms);
-            return ms.ToArray();
-        }
-
         public void Close()
         {
             this.Pdf.Close();
@@ -336,11 +328,11 @@ namespace Winnovative.PdfCreator
             options.FlateEncodeMode = this.CompressionLevel == CompressionLevel.Best ? PdfFlateEncodeMode.BestCompression : PdfFlateEncodeMode.Default;
 
             PdfSecurityOptions security = this.Security;
-            if (!string.IsNullOrEmpty(security.UserPassword) || !string.IsNullOrEmpty(security.OwnerPassword) || !security.CanPrint)
+            if (!string.IsNullOrEmpty(security.UserPassword) || !security.CanPrint)
             {
-                // A permission is only kept by an owner password; a random one is made when none is set.
+                // A permission is only kept by an owner password: a random one is made.
                 this.Pdf.SecuritySettings.UserPassword = security.UserPassword ?? string.Empty;
-                this.Pdf.SecuritySettings.OwnerPassword = string.IsNullOrEmpty(security.OwnerPassword) ? Guid.NewGuid().ToString("N") : security.OwnerPassword;
+                this.Pdf.SecuritySettings.OwnerPassword = Guid.NewGuid().ToString("N");
                 this.Pdf.SecuritySettings.PermitPrint = security.CanPrint;
                 this.Pdf.SecuritySettings.PermitFullQualityPrint = security.CanPrint;
             }

@@ -27,14 +27,10 @@ namespace Winnovative.PdfCreator
 
     public class AddElementResult
     {
-        internal AddElementResult(int endPageIndex, RectangleF endPageBounds)
+        internal AddElementResult(RectangleF endPageBounds)
         {
-            this.EndPageIndex = endPageIndex;
             this.EndPageBounds = endPageBounds;
         }
-
-        /// <summary>Index of the page where the element ends.</summary>
-        public int EndPageIndex { get; private set; }
 
         /// <summary>Area the element takes on its last page, relative to the page's margins.</summary>
         public RectangleF EndPageBounds { get; private set; }
@@ -142,7 +138,7 @@ namespace Winnovative.PdfCreator
             {
                 gfx.Dispose();
             }
-            return new AddElementResult(page.Document.Pages.IndexOf(page), new RectangleF(this.X, top, width, y - top));
+            return new AddElementResult(new RectangleF(this.X, top, width, y - top));
         }
 
         private static IEnumerable<string> Wrap(XGraphics gfx, XFont font, string line, float width)
@@ -238,7 +234,7 @@ namespace Winnovative.PdfCreator
                 }
                 y += h;
             }
-            return new AddElementResult(page.Document.Pages.IndexOf(page), new RectangleF(this.X, y - h, w, h));
+            return new AddElementResult(new RectangleF(this.X, y - h, w, h));
         }
     }
 

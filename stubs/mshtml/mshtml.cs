@@ -12,12 +12,6 @@ namespace mshtml
     public interface IHTMLElement
     {
         string outerText { get; }
-
-        string innerText { get; }
-
-        string outerHTML { get; }
-
-        string innerHTML { get; }
     }
 
     public interface IHTMLDocument2
@@ -89,13 +83,8 @@ namespace mshtml
             this.node = node;
         }
 
-        public string outerText
-        {
-            get { return this.innerText; }
-        }
-
         /// <summary>Text with block elements on their own lines and runs of white space made one.</summary>
-        public string innerText
+        public string outerText
         {
             get
             {
@@ -114,16 +103,6 @@ namespace mshtml
                 }
                 return result.ToString().TrimEnd('\r', '\n');
             }
-        }
-
-        public string outerHTML
-        {
-            get { return this.node.OuterHtml; }
-        }
-
-        public string innerHTML
-        {
-            get { return this.node.InnerHtml; }
         }
 
         private static void Walk(HtmlNode node, StringBuilder sb, bool pre)
