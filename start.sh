@@ -7,7 +7,7 @@ exe="$root/002_MessageViewer/bin/Release/net48/MessageViewer.exe"
 if [ ! -f "$exe" ] || [ -n "$(cd "$root" && find 001_ZaltenorSmartFormats 002_MessageViewer stubs \( -name bin -o -name obj \) -prune -o -type f -newer "$exe" -print -quit)" ]; then
 	(cd "$root" && dotnet build MessageViewer.sln -c Release >&2)
 fi
-export MONO_IOMAP=all
+export MONO_IOMAP=all MONO_BROWSER_ENGINE=webkit
 # The viewer takes any argument that starts with '/' for a switch: an existing file is passed relative.
 args=()
 for a in "$@"; do

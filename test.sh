@@ -15,7 +15,7 @@ if [ ${#need[@]} -gt 0 ]; then
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}"
 fi
 
-export MONO_IOMAP=all
+export MONO_IOMAP=all MONO_BROWSER_ENGINE=webkit
 dotnet build MessageViewer.sln -c Release
 for t in tests/*/*.csproj; do
 	xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test "$t" -c Release --no-build

@@ -68,7 +68,7 @@ namespace mshtml
         }
     }
 
-    internal class HTMLElement : IHTMLElement
+    public class HTMLElement : IHTMLElement
     {
         private static readonly HashSet<string> Blocks = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -78,7 +78,7 @@ namespace mshtml
 
         private readonly HtmlNode node;
 
-        internal HTMLElement(HtmlNode node)
+        public HTMLElement(HtmlNode node)
         {
             this.node = node;
         }
@@ -113,7 +113,8 @@ namespace mshtml
             }
             if (node.NodeType == HtmlNodeType.Text)
             {
-                string text = HtmlEntity.DeEntitize(node.InnerText);
+                // A browser reads a numeric reference without its ';' too ("&#060").
+                string text = HtmlEntity.DeEntitize(Regex.Replace(node.InnerText, @"&#(\d+)(?![\d;])", "&#$1;"));
                 if (!pre)
                 {
                     text = Regex.Replace(text, @"\s+", " ");

@@ -13,8 +13,8 @@ namespace MessageViewer.GUI
 
 	/// <summary>
 	/// Shows an HTML string in a WebBrowser and hands the document's click, context menu and
-	/// drag gestures on to its owner. Where the browser engine loads no page (Mono) the document
-	/// stays null: the events never fire and PreferSize is empty.
+	/// drag gestures on to its owner. Where no browser engine loads the page the document stays
+	/// null: the events never fire and PreferSize is empty.
 	/// </summary>
 	public class HTMLViewer : UserControl
 	{
@@ -116,7 +116,10 @@ namespace MessageViewer.GUI
 			_document = doc;
 			if (doc != null)
 			{
-				DocHostInterop.ICustomDoc customDoc = doc.DomDocument as DocHostInterop.ICustomDoc;
+				// Mono's HtmlDocument hands out no mshtml document: it throws NotSupportedException.
+				DocHostInterop.ICustomDoc customDoc = null;
+				try { customDoc = doc.DomDocument as DocHostInterop.ICustomDoc; }
+				catch (NotSupportedException) { }
 				if (customDoc != null) { customDoc.SetUIHandler(_uiHandler); }
 				doc.Click += _document_Click;
 				doc.ContextMenuShowing += _document_ContextMenuShowing;
