@@ -11,9 +11,9 @@ using MessageViewer.Helpers;
 using Xunit;
 
 /// <summary>
-/// Job 5: the attachments of the header page. The page stays blank under Mono, so no click on it
-/// comes: each test picks the attachment as a click on its entry of the page does and calls the
-/// handler the click or its context menu reaches.
+/// Job 5: the attachments of the header page. Mono hands the page's click handlers no mouse
+/// position, so no click on an entry reaches them: each test picks the attachment as a click on
+/// its entry of the page does and calls the handler the click or its context menu reaches.
 /// </summary>
 public class AttachmentTests
 {

@@ -1,17 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 
 using MessageViewer;
 using MessageViewer.GUI;
 using Xunit;
 
 /// <summary>
-/// Job 4: printing. An RTF body is printed by the viewer control, whose stand-in writes the print to
-/// a file in MV_PRINT_DIR. Other bodies are put together with the header into one page through
-/// SmartFormats and handed to a browser, which never loads a page under Mono: that page is taken
-/// from the temp folder while MailPrinter waits for the browser.
+/// Job 4: printing. The viewer control prints, and its stand-in writes the print to a file in
+/// MV_PRINT_DIR. An RTF body goes to it straight; other bodies are first put together with the
+/// header into one page in a temp folder through SmartFormats, which the print's browser loads.
 /// </summary>
 public class PrintTests
 {
@@ -41,7 +39,8 @@ public class PrintTests
 	[Fact]
 	public void AnHtmlMessageIsPrintedAsOnePageOfHeaderAndBody()
 	{
-		string page = Assemble("html.msg", false, false);
+		(string page, string printed) = Assemble("html.msg", () => ViewTests.Click(Viewer.Form, "barButtonItemPrint"));
+		Assert.Contains("Subject: HTML msg subject", printed);
 		Assert.Contains(">HTML msg subject<", page);
 		Assert.Contains("Anna Sender &#060anna@example.org&#062", page);
 		Assert.Contains("Bob To &#060bob@example.org&#062; Carl To &#060carl@example.org&#062", page);
@@ -55,7 +54,12 @@ public class PrintTests
 	[Fact]
 	public void TransportHeadersArePrintedInPlaceOfTheBody()
 	{
-		string page = Assemble("test.eml", false, true);
+		(string page, string printed) = Assemble("test.eml", () =>
+		{
+			MessageViewControl view = OpenTests.Field<MessageViewControl>(Viewer.Form, "messageViewControl");
+			MailPrinter.PrintMail(OpenTests.Field<AxMVCOM.AxMessageViewerCtl>(view, "axMessageViewerCtl"), view.MailItem, false, false, true);
+		});
+		Assert.Contains("Subject: EML test subject", printed);
 		Assert.Contains(">EML test subject<", page);
 		Assert.Contains("Received: from mx.example.net by mail.example.net", page);
 		Assert.Contains("From: &quot;Eve Eml&quot; &lt;eve@example.net&gt;", page);
@@ -117,47 +121,30 @@ public class PrintTests
 	}
 
 	/// <summary>
-	/// Opens the message and runs MailPrinter on it as the viewer's print does, on a thread of its
-	/// own, as it waits for the browser for good here; gives the page it put together.
+	/// Opens the message and prints it; gives the page the print put together and what the viewer
+	/// control printed once the browser had loaded that page.
 	/// </summary>
-	private static string Assemble(string file, bool plainText, bool transportHeaders)
+	private static (string page, string printed) Assemble(string file, Action print)
 	{
-		MVCOM.MailItem mail = null;
-		AxMVCOM.AxMessageViewerCtl control = null;
-		Viewer.Run(() =>
-		{
-			Context.OpenMailFile(Viewer.Data(file));
-			MessageViewControl view = OpenTests.Field<MessageViewControl>(Viewer.Form, "messageViewControl");
-			mail = view.MailItem;
-			control = OpenTests.Field<AxMVCOM.AxMessageViewerCtl>(view, "axMessageViewerCtl");
-		});
+		string printed = PrintFolder();
 		string root = Zaltenor.Toys.TempFolder.ProcessFolder;
 		string[] before = Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0];
-		Thread printer = new Thread(() => MailPrinter.PrintMail(control, mail, false, plainText, transportHeaders));
-		printer.SetApartmentState(ApartmentState.STA);
-		printer.IsBackground = true;
-		printer.Start();
 		try
 		{
-			for (int i = 0; i < 300; i++)
+			Viewer.Run(() =>
 			{
-				Thread.Sleep(100);
-				foreach (string folder in (Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0]).Except(before))
-				{
-					// the content file and, once saved, the page made of it and the header
-					string[] pages = Directory.GetFiles(folder, "*.htm").Select(File.ReadAllText).OrderBy(t => t.Length).ToArray();
-					if (pages.Length == 2 && pages[1].TrimEnd().EndsWith("</html>"))
-					{
-						Directory.Delete(folder, true);
-						return pages[1];
-					}
-				}
-			}
-			throw new TimeoutException("no page put together");
+				Context.OpenMailFile(Viewer.Data(file));
+				print();
+			});
+			// the content file and the page made of it and the header
+			string folder = Directory.GetDirectories(root).Except(before).Single();
+			string page = Directory.GetFiles(folder, "*.htm").Select(File.ReadAllText).OrderBy(t => t.Length).Last();
+			Directory.Delete(folder, true);
+			return (page, File.ReadAllText(Directory.GetFiles(printed).Single()));
 		}
 		finally
 		{
-			printer.Abort();
+			PrintFolderDone(printed);
 		}
 	}
 }
