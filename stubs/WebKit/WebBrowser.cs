@@ -32,9 +32,7 @@ namespace Mono.WebKit
 		/// <summary>Loads a page: LoadStarted, the new document, LoadCommited, LoadFinished.</summary>
 		internal void Show(string html, string uri)
 		{
-			LoadStartedEventArgs started = new LoadStartedEventArgs(uri, string.Empty);
-			if (LoadStarted != null) { LoadStarted(this, started); }
-			if (started.Cancel) { return; }
+			if (LoadStarted != null) { LoadStarted(this, new LoadStartedEventArgs(uri, string.Empty)); }
 			_document = new Document(this, html, uri);
 			_box.Text = _document.Body.InnerText;
 			if (LoadCommited != null) { LoadCommited(this, new LoadCommitedEventArgs(uri)); }
@@ -152,11 +150,9 @@ namespace Mono.WebKit
 	/// <summary>The loaded page. Markup without an html or a body tag is all document and body.</summary>
 	public class Document : Node, IDocument
 	{
-		private readonly string _url;
-
 		internal Document(WebBrowser browser, string html, string url)
 		{
-			_url = url;
+			Url = url;
 			HtmlAgilityPack.HtmlDocument parsed = new HtmlAgilityPack.HtmlDocument();
 			parsed.LoadHtml(html);
 			HtmlNode root = parsed.DocumentNode.SelectSingleNode("/html") ?? parsed.DocumentNode;
@@ -166,7 +162,7 @@ namespace Mono.WebKit
 
 		public IElement DocumentElement { get; private set; }
 		public IElement Body { get; private set; }
-		public string Url { get { return _url; } }
+		public string Url { get; private set; }
 		public IElement GetElement(int x, int y) { return null; }
 
 		public IAttribute CreateAttribute(string name) { return null; }
