@@ -103,6 +103,14 @@ public class FactoryTests
 	}
 
 	[Fact]
+	public void ImageToPdf_GivesEachFrameOfAnAnimatedGifAPage()
+	{
+		// an 8x8 GIF of three frames: red, blue, green
+		byte[] gif = System.Convert.FromBase64String("R0lGODlhCAAIAJEAAP8AAAAA/wD/AP///yH/C05FVFNDQVBFMi4wAwEAAAAh+QQACgAAACwAAAAACAAIAAACMQRBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEARBEAUAIfkEAAoAAAAsAAAAAAgACAAAAjEMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAMwzAFACH5BAAKAAAALAAAAAAIAAgAAAIxFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRFEVRBQA7");
+		Assert.Equal(3, Pdf(Convert("gif", "pdf", ConvData.CreateFromStream(new MemoryStream(gif)))).PageCount);
+	}
+
+	[Fact]
 	public void HtmlToPdf_TakesTheEvoPdfPath()
 	{
 		IConvData pdf = Convert("html", "pdf", Text(Html));
@@ -118,6 +126,13 @@ public class FactoryTests
 		Assert.IsNotType<PDFConvData>(pdf);
 		Assert.Equal(612, Pdf(pdf).Pages[0].Width.Point);
 		Assert.Contains("Some bold words", PdfText(pdf));
+	}
+
+	[Fact]
+	public void HtmlToPdf_PassesOnTheLegacyPathsReadError()
+	{
+		string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".html");
+		Assert.Throws<FileNotFoundException>(() => Convert("html", "pdf", ConvData.CreateFromFile(missing)));
 	}
 
 	[Fact]
@@ -199,6 +214,10 @@ public class FactoryTests
 	{
 		string text = String(factory.GetMerger("txt").Merge(Text("a\n\nb"), Text("c")));
 		Assert.Equal("a|b||c||", string.Join("|", Regex.Split(text, "\r?\n")));
+		// a stream an earlier step read to its end is read from its start
+		IConvData read = Text("d");
+		read.Stream.Position = read.Stream.Length;
+		Assert.StartsWith("d", String(factory.GetMerger("txt").Merge(read, Text("e"))));
 	}
 
 	[Fact]

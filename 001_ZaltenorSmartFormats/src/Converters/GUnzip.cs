@@ -18,9 +18,11 @@ namespace Zaltenor.SmartFormats.Converters
             var outStream = new MemoryStream();
             // The input must hold gzip data from its current position; the whole decompressed
             // result is kept in memory.
-            GZipStream gzip = new GZipStream(inStream, CompressionMode.Decompress);
+            // leaveOpen is true so that closing the gzip stream keeps the input stream usable.
+            GZipStream gzip = new GZipStream(inStream, CompressionMode.Decompress, true);
 
             gzip.CopyTo(outStream);
+            gzip.Close();
 
             return ConvData.CreateFromStream(outStream);
         }

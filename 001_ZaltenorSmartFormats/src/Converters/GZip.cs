@@ -21,12 +21,16 @@ namespace Zaltenor.SmartFormats.Converters
             // output stream usable.
             GZipStream gzip = new GZipStream(outStream, CompressionMode.Compress, true);
 
-            // The whole input is read into memory in one go; the stream is assumed to be at its
-            // start.
+            // The whole input is read into memory; the stream is assumed to be at its start. A read
+            // may hand out fewer bytes than asked for, so it is repeated until the input ends.
             byte[] buf = new byte[inStream.Length];
-            inStream.Read(buf, 0, (int)inStream.Length);
+            int read = 0, n;
+            while (read < buf.Length && (n = inStream.Read(buf, read, buf.Length - read)) > 0)
+            {
+                read += n;
+            }
 
-            gzip.Write(buf, 0, (int)inStream.Length);
+            gzip.Write(buf, 0, read);
             gzip.Close();
 
             return ConvData.CreateFromStream(outStream);

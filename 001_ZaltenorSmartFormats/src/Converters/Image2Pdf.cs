@@ -25,7 +25,8 @@ namespace Zaltenor.SmartFormats.Converters
             {
                 image = System.Drawing.Image.FromFile(data.FileName);
             }
-            int framesCount = image.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
+            // Pages of a TIFF and frames of an animated GIF lie on the image's own dimension.
+            int framesCount = image.GetFrameCount(new System.Drawing.Imaging.FrameDimension(image.FrameDimensionsList[0]));
 
             // Multi-page images such as TIFF or animated GIF need the multi-frame renderer;
             // otherwise only the first frame would be placed.

@@ -15,8 +15,8 @@ namespace Zaltenor.SmartFormats.Converters
     {
 
         /// <summary>
-        /// Strips VML and rewrites the HTML to a temporary file next to the source; returns null if
-        /// this fails before a temp name is made, or a path that may not have been written.
+        /// Strips VML and rewrites the HTML to a temporary file next to the source; a failure to read
+        /// the source or to write the file is passed on.
         /// </summary>
         private string htmlFileFromFile( string filePath )
         {
@@ -51,13 +51,14 @@ namespace Zaltenor.SmartFormats.Converters
             }
             catch
             {
+                throw;
             }
             return tmpFilePath;
         }
 
         /// <summary>
         /// Writes the stream to a UTF-16 temp file, then passes it through htmlFileFromFile, which
-        /// re-encodes it and returns a second temp file.
+        /// re-encodes it and returns a second temp file; the first one is deleted.
         /// </summary>
         private string htmlElementFromStream(Stream htmlStream)
         {
@@ -78,8 +79,10 @@ namespace Zaltenor.SmartFormats.Converters
                     writer.Flush();
                 }
 
-                // Pass on file thread, with no remove (stremed)
-                return htmlFileFromFile(tmpFilePath);
+                // Pass on file thread; the UTF-16 copy is not needed once it is re-encoded
+                string htmlFilePath = htmlFileFromFile(tmpFilePath);
+                File.Delete(tmpFilePath);
+                return htmlFilePath;
             }
         }
 
@@ -132,8 +135,10 @@ namespace Zaltenor.SmartFormats.Converters
             }
             else
             {
-                // HTML element from stream filtering
-                element = new HtmlToPdfElement(margins * 4, 0, new Uri(htmlElementFromStream(data.Stream)).ToString());
+                // HTML element from stream filtering; its temp file is held as the file's is
+                string htmlFilePath = htmlElementFromStream(data.Stream);
+                holdFile = ConvData.HoldFile(htmlFilePath);
+                element = new HtmlToPdfElement(margins * 4, 0, new Uri(htmlFilePath).ToString());
             }
 
             if (element == null)

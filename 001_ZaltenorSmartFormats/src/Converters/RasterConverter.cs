@@ -95,7 +95,8 @@ namespace Zaltenor.SmartFormats.Converters
 					lock_ratio_val.ToLower()=="true" &&
 					Properties["LockAspectRatio"].Dirty)
 				{
-					float scale = 1f;
+					// float.MaxValue until a size is given, so a single side may enlarge the image.
+					float scale = float.MaxValue;
 					if(int.TryParse(Properties["Height"].Value,out int_value))
 					{
 						// Example: height 300 on a 600-high image gives 0.5; with width 200 on an
@@ -108,7 +109,7 @@ namespace Zaltenor.SmartFormats.Converters
 						scale = Math.Min(scale,scalew);
 					}
 					
-					if(scale!=1f)
+					if(scale!=1f && scale!=float.MaxValue)
 					{
 						ImageProcessor.Resize(scale);
 					}

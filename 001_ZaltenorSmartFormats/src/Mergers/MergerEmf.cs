@@ -23,8 +23,7 @@ namespace Zaltenor.SmartFormats.Mergers
             // Create the bit images
             for (int i = 0; i < 2; i++)
             {
-                // A load failure is swallowed and leaves a null picture, which then fails when its
-                // size is read.
+                // A load failure is passed on.
                 try
                 {
                     if ((docs[i].Status & ConvDataState.Stream) != 0)
@@ -38,6 +37,7 @@ namespace Zaltenor.SmartFormats.Mergers
                 }
                 catch
                 {
+                    throw;
                 }
             }
 
@@ -52,13 +52,14 @@ namespace Zaltenor.SmartFormats.Mergers
             var metaFile = new Metafile(new MemoryStream(), hdc, rc, MetafileFrameUnit.Pixel, EmfType.EmfOnly);
 
             g.ReleaseHdc();
+            g.Dispose();
 
             g = Graphics.FromImage(metaFile);
 
             var header = metaFile.GetMetafileHeader();
             g.PageUnit = GraphicsUnit.Pixel;
             g.SetClip(rc);
-            g.FillRectangle(new SolidBrush(System.Drawing.Color.White), rc);
+            g.FillRectangle(Brushes.White, rc);
             // The second picture is drawn just below the first, at the first one's height.
             g.DrawImage(img[0], 0, 0);
             g.DrawImage(img[1], 0, img[0].Height);
@@ -76,6 +77,11 @@ namespace Zaltenor.SmartFormats.Mergers
             var file = new MemoryStream((int)sz);
 
             file.Write(buffer, 0, (int)sz);
+            // The handle, the new metafile and the two pictures are done with.
+            Win32NativeMethods.DeleteEnhMetaFile(emf);
+            metaFile.Dispose();
+            img[0].Dispose();
+            img[1].Dispose();
 
             IConvData result = ConvData.CreateFromStream(file);
 

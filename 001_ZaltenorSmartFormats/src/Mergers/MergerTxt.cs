@@ -28,6 +28,8 @@ namespace Zaltenor.SmartFormats.Mergers
 
                 if ((o.Status & ConvDataState.Stream) != 0)
                 {
+                    // A stream is read from its start, wherever an earlier step left it.
+                    o.Stream.Position = 0;
                     reader = new StreamReader(o.Stream, Encoding.Default);
                 }
                 else
