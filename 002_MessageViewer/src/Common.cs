@@ -523,7 +523,7 @@ internal static class ReportPathBuilder
 	static string Calculate(string dataPath)
 	{
 		// The process id separates names from different processes created in the same second.
-		string name = String.Format("{0} -- {1}.txt", DateTime.Now, System.Diagnostics.Process.GetCurrentProcess().Id);
+		string name = String.Format("{0:yyyy-MM-dd HH-mm-ss} -- {1}.txt", DateTime.Now, System.Diagnostics.Process.GetCurrentProcess().Id);
 		return Path.Combine(dataPath, name);
 	}
 }

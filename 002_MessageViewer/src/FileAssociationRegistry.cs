@@ -27,7 +27,13 @@ internal sealed class FileAssociationRegistry : IFileAssociation
 
 		for (int i = 0; i < subKeys.Length; i++)
 		{
+			// Each key opened here is closed once its subkey is open; the root stays open.
+			var parentKey = baseKey;
 			baseKey = baseKey.OpenSubKey(subKeys[i]);
+			if (i > 0)
+			{
+				parentKey.Close();
+			}
 			if (baseKey == null)
 			{
 				return null;
@@ -35,7 +41,9 @@ internal sealed class FileAssociationRegistry : IFileAssociation
 
 			if (i == (subKeys.Length - 1))
 			{
-				return baseKey.GetValue(key, null,RegistryValueOptions.DoNotExpandEnvironmentNames);
+				var value = baseKey.GetValue(key, null,RegistryValueOptions.DoNotExpandEnvironmentNames);
+				baseKey.Close();
+				return value;
 			}
 		}
 		return null;
@@ -80,6 +88,11 @@ internal sealed class FileAssociationRegistry : IFileAssociation
 			}
 			// The path itself becomes the value name, stored with empty binary data.
 			FileExts.SetValue(value, byt, RegistryValueKind.Binary);
+			// FileExts is left open: Mono's registry writes a closed key out and reads its empty
+			// binary value back as missing.
+			application.Close();
+			classesListKey.Close();
+			userBaseClasses.Close();
 		}
 	}
 	/// <summary>
@@ -108,6 +121,7 @@ internal sealed class FileAssociationRegistry : IFileAssociation
 					regPath = progIDValue.ToString();
 				}
 			}
+			userBaseClasses.Close();
 		}
 		if (regPath == null)
 		{

@@ -106,6 +106,8 @@ internal sealed class MailPrinter
 			Application.DoEvents();
 			Thread.Sleep(100);
 		}
+		// The print is done: disposing the browser deletes the temp folder with the mail's content.
+		browser.Dispose();
 	}
 	#endregion PrintMail
 
@@ -192,8 +194,9 @@ internal sealed class MailPrinter
 			// goes ahead.
 			try
 			{
-				// find body references and rename files to my convention
-				MatchCollection mc = Regex.Matches(htmlBody, @"(src=\""cid:\/\/(\d-))", RegexOptions.CultureInvariant | RegexOptions.IgnoreCase | RegexOptions.Multiline);
+				// find body references and rename files to my convention: group 1 is the whole
+				// src="cid://<position>-<content id> up to its closing quote, group 2 the position
+				MatchCollection mc = Regex.Matches(htmlBody, @"(src=\""cid:\/\/(\d+)-[^\""]*)", RegexOptions.CultureInvariant | RegexOptions.IgnoreCase | RegexOptions.Multiline);
 				string contentFolder = tempName + ".data";
 				string savePath = Path.Combine(directory,contentFolder);
 				if (!Directory.Exists(savePath))
@@ -213,7 +216,7 @@ internal sealed class MailPrinter
 					{
 						int n = 0;
 						// n is the attachment's position counted from 0 and compared with the cid
-						// digit.
+						// position.
 						foreach (MVCOM.AttachmentItem att in atts)
 						{
 							string attId = n.ToString();
@@ -234,7 +237,7 @@ internal sealed class MailPrinter
 										alreadyDone.Add(attId);
 									}
 									// finally adjust the html
-									htmlBody = htmlBody.Replace(m.Groups[1].Value,targetFile);
+									htmlBody = htmlBody.Replace(m.Groups[1].Value,"src=\"" + System.Net.WebUtility.HtmlEncode(targetFile));
 								}
 								break;
 							}

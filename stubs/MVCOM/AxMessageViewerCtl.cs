@@ -55,7 +55,7 @@ namespace AxMVCOM
 		}
 
 		// The header lines and the body as shown go to MVCOM-print-<time>.txt; no dialog is shown.
-		public void PrintOut(bool dialog)
+		public virtual void PrintOut(bool dialog)
 		{
 			if (_mail == null) { return; }
 			StringBuilder sb = new StringBuilder();

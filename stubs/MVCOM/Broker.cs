@@ -83,18 +83,19 @@ namespace MVCOM
 				if (r.Type == Outlook.RecipientType.To) { mail.To.Items.Add(new RecipientItem(r.DisplayName, r.Email)); }
 				else if (r.Type == Outlook.RecipientType.Cc) { mail.CC.Items.Add(new RecipientItem(r.DisplayName, r.Email)); }
 			}
+			// The message's storage closes once the message is collected: each part's save keeps it.
 			foreach (object o in m.Attachments)
 			{
 				Outlook.Storage.Attachment a = o as Outlook.Storage.Attachment;
 				Outlook.Storage.Message sub = o as Outlook.Storage.Message;
 				if (a != null)
 				{
-					AttachmentType t = a.IsInline ? AttachmentType.amOle : AttachmentType.amFile;
-					mail.Attachments.Items.Add(new AttachmentItem(t, a.FileName, a.FileName, a.ContentId, path => File.WriteAllBytes(path, a.Data)));
+					AttachmentType t = a.IsInline ? AttachmentType.amOle : AttachmentType.amByValue;
+					mail.Attachments.Items.Add(new AttachmentItem(t, a.FileName, a.FileName, a.ContentId, path => { File.WriteAllBytes(path, a.Data); GC.KeepAlive(m); }));
 				}
 				else if (sub != null)
 				{
-					mail.Attachments.Items.Add(new AttachmentItem(AttachmentType.amEmbeddedMessage, sub.Subject, sub.FileName, null, path => sub.Save(path)));
+					mail.Attachments.Items.Add(new AttachmentItem(AttachmentType.amEmbeddedMessage, sub.Subject, sub.FileName, null, path => { sub.Save(path); GC.KeepAlive(m); }));
 				}
 			}
 			return mail;
@@ -126,7 +127,7 @@ namespace MVCOM
 				foreach (MsgReader.Mime.MessagePart a in m.Attachments)
 				{
 					AttachmentType t = a.ContentType != null && string.Equals(a.ContentType.MediaType, "message/rfc822", StringComparison.OrdinalIgnoreCase) ? AttachmentType.amEmbeddedMessage
-						: (a.IsInline && !string.IsNullOrEmpty(a.ContentId) ? AttachmentType.amOle : AttachmentType.amFile);
+						: (a.IsInline && !string.IsNullOrEmpty(a.ContentId) ? AttachmentType.amOle : AttachmentType.amByValue);
 					mail.Attachments.Items.Add(new AttachmentItem(t, a.FileName, a.FileName, a.ContentId, path => a.Save(new FileInfo(path))));
 				}
 			}

@@ -14,13 +14,13 @@ namespace MVCOM
 		btRTF = 2
 	}
 
-	// amFile is an ordinary attached file, amOle an inline part (picture referenced by content id),
-	// amEmbeddedMessage (also olEmbeddeditem) an attached message.
+	// amByValue is an ordinary attached file, amByReference a link to a file kept elsewhere, amOle an
+	// inline part (picture referenced by content id), amEmbeddedMessage (also olEmbeddeditem) an
+	// attached message.
 	public enum AttachmentType
 	{
 		amByValue = 1,
 		amByReference = 2,
-		amFile = 3,
 		amOle = 4,
 		amEmbeddedMessage = 5,
 		olEmbeddeditem = amEmbeddedMessage
@@ -209,12 +209,23 @@ namespace MVCOM
 		{
 			switch (type)
 			{
-				case BodyType.btHTML: return Html ?? string.Empty;
+				case BodyType.btHTML: return CidByPosition(Html ?? string.Empty);
 				case BodyType.btRTF: return Rtf ?? string.Empty;
 			}
 			if (!string.IsNullOrEmpty(Text)) { return Text; }
 			if (!string.IsNullOrEmpty(Html)) { return BodyText.FromHtml(Html); }
 			return BodyText.FromRtf(Rtf);
+		}
+
+		// The HTML body names an inline part by its position too: "cid:<id>" reads "cid://<position>-<id>".
+		private string CidByPosition(string html)
+		{
+			for (int i = 0; i < Attachments.Count; i++)
+			{
+				string cid = Attachments[i].CID;
+				if (!string.IsNullOrEmpty(cid)) { html = html.Replace("cid:" + cid, "cid://" + i + "-" + cid); }
+			}
+			return html;
 		}
 	}
 }

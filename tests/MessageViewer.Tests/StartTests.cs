@@ -57,17 +57,16 @@ public class StartTests
 			Context.Settings.Save(); // a start before this one saved its settings
 			try
 			{
-				// CommandLine._Parse maps /html to the plain text body and /rtf to the other one
+				// both formats are shown as such, not as plain text, whatever was saved
 				foreach (string format in new[] { "/html", "-rtf" })
 				{
-					bool saved = format != "/html";
-					Context.Settings.PlainTextBody = saved;
+					Context.Settings.PlainTextBody = true;
 					Parse(format);
 					Assert.True(Context.PlainTextFormatDefined);
 					using (MainForm next = OpenTests.NextStart())
 					{
-						Assert.Equal(format == "/html", OpenTests.Field<MessageViewControl>(next, "messageViewControl").PlainTextBody);
-						Assert.Equal(saved, Context.Settings.PlainTextBody);
+						Assert.False(OpenTests.Field<MessageViewControl>(next, "messageViewControl").PlainTextBody);
+						Assert.True(Context.Settings.PlainTextBody);
 					}
 				}
 			}

@@ -113,6 +113,27 @@ public class ViewTests
 		});
 	}
 
+	[Fact]
+	public void AFailedPrintLeavesTheWindowFreeToClose()
+	{
+		OwnForm(form =>
+		{
+			Context.OpenMailFile(Viewer.Data("rtf.msg"));
+			// the printer stand-in's folder is missing: the print fails
+			Environment.SetEnvironmentVariable("MV_PRINT_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mv-no-printer-" + Guid.NewGuid().ToString("N")));
+			try
+			{
+				Assert.ThrowsAny<System.IO.IOException>(() => form.Print(false));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MV_PRINT_DIR", null);
+			}
+			form.Close();
+			Assert.True(form.IsDisposed);
+		});
+	}
+
 	/// <summary>Raises a menu item's click as the menu does.</summary>
 	internal static void Click(MainForm form, string item)
 	{

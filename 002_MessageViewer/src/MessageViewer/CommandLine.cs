@@ -106,7 +106,7 @@ namespace MessageViewer
                   }
                   if (check == "html" || check == "h")
                   {
-                     Context.PlainTextBody = true;
+                     Context.PlainTextBody = false;
                      Context.PlainTextFormatDefined = true;
                   }
                   if (check == "rtf" || check == "r")

@@ -129,6 +129,7 @@ namespace MessageViewer
             // The value is compared in lower case, so "Yes" and "YES" give 2. Any non-empty text
             // other than "ask" or "yes" counts as "no" (1).
             string value = (rk.GetValue("CheckForUpdates") ?? string.Empty).ToString().ToLower();
+            rk.Close();
             if (!string.IsNullOrEmpty(value))
             {
               if (value == "ask")
@@ -171,14 +172,20 @@ namespace MessageViewer
       {
         res = (rk.GetValue(param) ?? string.Empty).ToString();
         if (string.IsNullOrEmpty(res))
+        {
+          rk.Close();
           rk = null;
+        }
       }
 
       if (null == rk)
         rk = Registry.LocalMachine.OpenSubKey(key);
 
       if (null != rk)
+      {
         res = (rk.GetValue(param) ?? string.Empty).ToString();
+        rk.Close();
+      }
 
       return res;
     }
@@ -219,6 +226,7 @@ namespace MessageViewer
             // Only a DWORD-typed value is accepted. A string or other value kind leaves the result
             // at -1, as if nothing were stored.
             object option = rk.GetValue("CheckPeriodically");
+            rk.Close();
             if (null != option && option is int)
             {
               res = (int)option;
@@ -251,6 +259,7 @@ namespace MessageViewer
             // Stored as a DWORD so that _CheckCalvirexUpdaterOption, which accepts only an int, can
             // read it back.
             rk.SetValue("CheckPeriodically", isauto, RegistryValueKind.DWord);
+            rk.Close();
           }
         }
       }
@@ -492,7 +501,7 @@ namespace MessageViewer
     public static void ShowInfo(string caption, string msg)
     {
       GUI.SplashScreen.HideIt();
-      DevExpress.XtraEditors.XtraMessageBox.Show(caption, msg, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
+      DevExpress.XtraEditors.XtraMessageBox.Show(msg, caption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
     }
 
     public static void ShowCrash(Exception e)

@@ -148,9 +148,16 @@ namespace MessageViewer.GUI
             {
                 printing = true;
                 StatusText = Localizer.TextAppPrinting;
-                messageViewControl.Print(dialog);
-                StatusText = Localizer.TextAppReady;
-                printing = false;
+                // A print that fails still ends the printing state, so a later close is not deferred.
+                try
+                {
+                    messageViewControl.Print(dialog);
+                    StatusText = Localizer.TextAppReady;
+                }
+                finally
+                {
+                    printing = false;
+                }
                 // The flag is read under the lock and acted on after it. By then printing is
                 // false, so the WM_CLOSE raised by Close passes through WndProc instead of being
                 // deferred again.
@@ -441,6 +448,7 @@ namespace MessageViewer.GUI
         {
             var af = new AboutForm();
             af.ShowDialog(this);
+            af.Dispose();
         }
 
         private void barButtonItemRegistration_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -608,7 +616,7 @@ namespace MessageViewer.GUI
             }
             catch (Exception ex)
             {
-                
+                Watcher.ShowError(ex);
             }
         }
 
@@ -626,7 +634,7 @@ namespace MessageViewer.GUI
             }
             catch (Exception ex)
             {
-                
+                Watcher.ShowError(ex);
             }
         }
 
@@ -644,7 +652,7 @@ namespace MessageViewer.GUI
             }
             catch (Exception ex)
             {
-                
+                Watcher.ShowError(ex);
             }
         }
     }

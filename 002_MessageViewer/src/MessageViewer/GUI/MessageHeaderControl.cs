@@ -328,12 +328,12 @@ namespace MessageViewer.GUI
                     
                     string icon = _GetAssocIconFile(Mail.GetAttachmentFileName(mail, i));
 
-                    if ((att.Type != (int)AttachmentType.amByValue) && (att.Type != (int)AttachmentType.amByReference))
+                    if (att.Type != (int)AttachmentType.amByReference)
                     {
                         html += "<tr><td>";
                         html = html + "<div id='attdiv" + i + "' onmouseover='document.attdiv" + i + ".style.textDecoration=\"underline\";this.style.cursor = \"hand\";this.style.color=\"blue\";' onmouseout='this.style.textDecoration=\"none\";this.style.color=\"black\";'>";
                         if (icon != null)
-                            html += "<img src='" + icon + "' style='margin-right: 3px'/>";
+                            html += "<img src='" + System.Net.WebUtility.HtmlEncode(icon) + "' style='margin-right: 3px'/>";
                         html += _PrepareToHtmlTags(name);
                         html += "</div></td></tr>";
                         rcount++;

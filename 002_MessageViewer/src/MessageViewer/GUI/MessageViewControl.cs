@@ -100,29 +100,39 @@ namespace MessageViewer.GUI
                 mf.Show();
             }
 
-            Version osvesrion = new Version(6, 1); // win7
-            if (Environment.OSVersion.Version >= osvesrion &&
-                (MailItem.GetProperBodyType() != (int)BodyType.btRTF || PlainTextBody))
+            // The formats are put back and the wait form closed even when the print fails.
+            try
             {
-                MailPrinter.PrintMail(axMessageViewerCtl, MailItem, dialog, PlainTextBody, TransportHeader);
+                Version osvesrion = new Version(6, 1); // win7
+                if (Environment.OSVersion.Version >= osvesrion &&
+                    (MailItem.GetProperBodyType() != (int)BodyType.btRTF || PlainTextBody))
+                {
+                    MailPrinter.PrintMail(axMessageViewerCtl, MailItem, dialog, PlainTextBody, TransportHeader);
+                }
+                else
+                {
+                    string Timeform = Context.MVLibrary.TimeFormat;
+                    string Dateform = Context.MVLibrary.DateFormat;
+
+                    Context.MVLibrary.TimeFormat = string.Empty;
+                    Context.MVLibrary.DateFormat = string.Empty;
+
+                    try
+                    {
+                        axMessageViewerCtl.PrintOut(dialog);
+                    }
+                    finally
+                    {
+                        Context.MVLibrary.TimeFormat = Timeform;
+                        Context.MVLibrary.DateFormat = Dateform;
+                    }
+                }
             }
-            else
+            finally
             {
-                string Timeform = Context.MVLibrary.TimeFormat;
-                string Dateform = Context.MVLibrary.DateFormat;
-
-                Context.MVLibrary.TimeFormat = string.Empty;
-                Context.MVLibrary.DateFormat = string.Empty;
-
-                axMessageViewerCtl.PrintOut(dialog);
-
-                Context.MVLibrary.TimeFormat = Timeform;
-                Context.MVLibrary.DateFormat = Dateform;
+                if (mf != null)
+                    mf.Close();
             }
-
-
-            if (mf != null)
-                mf.Close();
         }
 
         public MailItem MailItem

@@ -97,12 +97,12 @@ namespace Zaltenor.Mail
       }
 
       /// <summary>
-      /// Needs exactly three comma-separated fields or null is returned; a type that fails to parse
-      /// falls back to SMTP.
+      /// Needs exactly three '~'-separated fields, as PackToString joins them, or null is returned; a
+      /// type that fails to parse falls back to SMTP.
       /// </summary>
       public static MailAddress UnpackFromString(string address)
       {
-         string[] addr = address.Split(',');
+         string[] addr = address.Split('~');
          if (addr.Length != 3)
          {
             return null;

@@ -42,18 +42,18 @@ namespace MessageViewer.Helpers.FileAssociation
 			[MarshalAs(UnmanagedType.LPWStr)] string pszQuery,
 			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONTYPE atQueryType,
 			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONLEVEL alQueryLevel,
-			[MarshalAs(UnmanagedType.LPWStr)] ref StringBuilder ppszAssociation);
-
-		[PreserveSig]
-		int QueryAppIsDefaultAll(
-			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONLEVEL alQueryLevel,
-			[MarshalAs(UnmanagedType.LPWStr)] string pszAppRegistryName,
-			[MarshalAs(UnmanagedType.Bool)] out bool pfDefault);
+			[MarshalAs(UnmanagedType.LPWStr)] out string ppszAssociation);
 
 		[PreserveSig]
 		int QueryAppIsDefault(
 			[MarshalAs(UnmanagedType.LPWStr)] string pszQuery,
 			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONTYPE atQueryType,
+			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONLEVEL alQueryLevel,
+			[MarshalAs(UnmanagedType.LPWStr)] string pszAppRegistryName,
+			[MarshalAs(UnmanagedType.Bool)] out bool pfDefault);
+
+		[PreserveSig]
+		int QueryAppIsDefaultAll(
 			[MarshalAs(UnmanagedType.I4)] ApplicationAssociationRegistration.ASSOCIATIONLEVEL alQueryLevel,
 			[MarshalAs(UnmanagedType.LPWStr)] string pszAppRegistryName,
 			[MarshalAs(UnmanagedType.Bool)] out bool pfDefault);
