@@ -59,7 +59,7 @@ public class PrintTests
 	[Fact]
 	public void TransportHeadersArePrintedInPlaceOfTheBody()
 	{
-		(string page, string printed, string[] data) = Assemble("test.eml", () =>
+		(string page, string printed, _) = Assemble("test.eml", () =>
 		{
 			MessageViewControl view = OpenTests.Field<MessageViewControl>(Viewer.Form, "messageViewControl");
 			MailPrinter.PrintMail(OpenTests.Field<AxMVCOM.AxMessageViewerCtl>(view, "axMessageViewerCtl"), view.MailItem, false, false, true);

@@ -21,16 +21,9 @@ namespace Zaltenor.SmartFormats.Converters
             // output stream usable.
             GZipStream gzip = new GZipStream(outStream, CompressionMode.Compress, true);
 
-            // The whole input is read into memory; the stream is assumed to be at its start. A read
-            // may hand out fewer bytes than asked for, so it is repeated until the input ends.
-            byte[] buf = new byte[inStream.Length];
-            int read = 0, n;
-            while (read < buf.Length && (n = inStream.Read(buf, read, buf.Length - read)) > 0)
-            {
-                read += n;
-            }
-
-            gzip.Write(buf, 0, read);
+            // The whole input is copied, read after read until it ends; the stream is assumed to be
+            // at its start.
+            inStream.CopyTo(gzip);
             gzip.Close();
 
             return ConvData.CreateFromStream(outStream);
