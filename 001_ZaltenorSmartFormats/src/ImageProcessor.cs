@@ -40,7 +40,7 @@ namespace Zaltenor.SmartFormats
                     if (codec.FormatID == ImageFormat.Jpeg.Guid)
                     {
                         EncoderParameters parameters = new EncoderParameters(1);
-                        parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)JpegQuality);
+                        parameters.Param[0] = new EncoderParameter(Encoder.Quality, JpegQuality);
                         this.Image.Save(stream, codec, parameters);
                         return;
                     }

@@ -54,7 +54,7 @@ namespace Zaltenor.SmartFormats.Converters
             imageElement.RenderMultiFrame = true;
 
             // add the element to the last document page
-            ((ElementsRenderer)document.Pages[document.Pages.Count - 1]).AddElement(imageElement);
+            document.Pages[document.Pages.Count - 1].AddElement(imageElement);
         }
         private void AddImage(System.Drawing.Image image, ref Document document)
         {
@@ -64,7 +64,7 @@ namespace Zaltenor.SmartFormats.Converters
             ImageElement imageElement = new ImageElement(x, 0F, image);
 
             // add the element to the last document page
-            ((ElementsRenderer)document.Pages[document.Pages.Count - 1]).AddElement(imageElement);
+            document.Pages[document.Pages.Count - 1].AddElement(imageElement);
         }
     }
 }

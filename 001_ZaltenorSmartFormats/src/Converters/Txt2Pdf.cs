@@ -54,7 +54,7 @@ namespace Zaltenor.SmartFormats.Converters
 				}
 				
 				// add the element to the last document page 
-				AddElementResult result = ((ElementsRenderer)document.Pages[document.Pages.Count - 1]).AddElement(textElement);
+				AddElementResult result = document.Pages[document.Pages.Count - 1].AddElement(textElement);
 
 				// set the Y coordinate of the next element to be rendered to 
 				// the bottom of last added element  
