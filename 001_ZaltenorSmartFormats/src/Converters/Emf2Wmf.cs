@@ -17,8 +17,6 @@ namespace Zaltenor.SmartFormats.Converters
         /// <returns>Результат конвертирования</returns>
         public override IConvData Convert(IConvData data)
         {
-            IConvData result = null;
-
             Metafile img = null;
 
             if ((data.Status & ConvDataState.Stream) != 0)
@@ -32,11 +30,8 @@ namespace Zaltenor.SmartFormats.Converters
 
             using (img)
             {
-                Stream stream = MetafileToWmfBits(img);
-                result = ConvData.CreateFromStream(stream);
+                return ConvData.CreateFromStream(MetafileToWmfBits(img));
             }
-
-            return result;
         }
 
         /// <summary>
@@ -61,7 +56,7 @@ namespace Zaltenor.SmartFormats.Converters
 
                 // The flag makes the output start with a placeable WMF header, which carries the
                 // picture bounds.
-                var dataBuf = new byte[(long)bufferSize];
+                var dataBuf = new byte[bufferSize];
 
                 uint spoolSize = Win32NativeMethods.GdipEmfToWmfBits(
                     emfHandle,

@@ -97,26 +97,23 @@ namespace Zaltenor.SmartFormats.Converters
         protected void HandleProperties(PropertyStorage properties, ref EvoPdf.HtmlToPdf.PdfDocument.Document document)
         {
             //  Document. DocumentInformation
-            String _author = properties["Author"].Value;
-            if (!String.IsNullOrEmpty(_author))
+            String _value = properties["Author"].Value;
+            if (!String.IsNullOrEmpty(_value))
             {
-                document.DocumentInformation.Author = _author;
+                document.DocumentInformation.Author = _value;
             }
 
-            _author = properties["Subject"].Value;
-            if (!String.IsNullOrEmpty(_author))
+            _value = properties["Subject"].Value;
+            if (!String.IsNullOrEmpty(_value))
             {
-                document.DocumentInformation.Subject = _author;
+                document.DocumentInformation.Subject = _value;
             }
 
-            _author = properties["Title"].Value;
-            if (!String.IsNullOrEmpty(_author))
+            _value = properties["Title"].Value;
+            if (!String.IsNullOrEmpty(_value))
             {
-                document.DocumentInformation.Title = _author;
+                document.DocumentInformation.Title = _value;
             }
-
-            // Producer is read but never applied to the document.
-            String _produder = properties["Producer"].Value;
 
             String _keyword = properties["Keywords"].Value;
             if (!String.IsNullOrEmpty(_keyword))

@@ -25,14 +25,11 @@ namespace Zaltenor.SmartFormats.Converters
         /// </summary>
         public static string Convert(string html)
         {
-            string ret = string.Empty;
             var doc = new HTMLDocumentClass();
             
             doc.write(html);
             
-            ret = doc.documentElement.outerText;
-
-            return ret;
+            return doc.documentElement.outerText;
         }
 
         /// <summary>
@@ -97,12 +94,10 @@ namespace Zaltenor.SmartFormats.Converters
                     }
                 }
             }
-            catch (Exception exc)
+            catch (Exception)
             {
-                string m = exc.Message;
             }
 
-            doc = null;
             return ret;
         }
 

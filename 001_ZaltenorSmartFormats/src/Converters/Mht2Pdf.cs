@@ -1,7 +1,6 @@
 using System;
 using Zaltenor.SmartFormats.Constants.Converters;
 using Zaltenor.Toys;
-using Zaltenor.SmartFormats.Constants.Converters;
 
 namespace Zaltenor.SmartFormats.Converters
 {

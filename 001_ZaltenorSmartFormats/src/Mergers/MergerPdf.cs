@@ -30,8 +30,7 @@ namespace Zaltenor.SmartFormats.Mergers
 
             if (doc1.GetType() == typeof(PDFConvData))
             {
-                PDFConvData x = (PDFConvData)doc1;
-                main = x.Document;
+                main = ((PDFConvData)doc1).Document;
             }
             else if ((doc1.Status & ConvDataState.Stream) != 0)
             {
@@ -48,8 +47,7 @@ namespace Zaltenor.SmartFormats.Mergers
 
             if (doc2.GetType() == typeof(PDFConvData))
             {
-                PDFConvData x2 = (PDFConvData)doc2;
-                doc = x2.Document;
+                doc = ((PDFConvData)doc2).Document;
             }
             else if ((doc2.Status & ConvDataState.Stream) != 0)
             {

@@ -15,8 +15,6 @@ namespace Zaltenor.SmartFormats.Mergers
         {
             // Both inputs are read with the system ANSI code page and written back in the same
             // code page.
-            IConvData result = null;
-
             MemoryStream mem = new MemoryStream();
             StreamWriter writer = new StreamWriter(mem, Encoding.Default);
 
@@ -58,8 +56,7 @@ namespace Zaltenor.SmartFormats.Mergers
             }
 
             writer.Flush();
-            result = ConvData.CreateFromStream(mem);
-            return result;
+            return ConvData.CreateFromStream(mem);
         }
         #endregion
     }
