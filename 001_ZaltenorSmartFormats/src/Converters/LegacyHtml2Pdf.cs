@@ -22,36 +22,29 @@ namespace Zaltenor.SmartFormats.Converters
         {
             string htmlString;
             string tmpFilePath = null;
-            try
+            htmlString = MergerHtml.LoadToString(filePath);
+
+            htmlString = MergerHtml.HtmlStripVml(htmlString);
+            System.Text.Encoding encoding = MergerHtml.DetectHtmlStringEncoding(htmlString);
+            // UTF-16 is rewritten as UTF-8 for the rendering engine.
+            if (encoding == System.Text.Encoding.Unicode)
             {
-                htmlString = MergerHtml.LoadToString(filePath);
-
-                htmlString = MergerHtml.HtmlStripVml(htmlString);
-                System.Text.Encoding encoding = MergerHtml.DetectHtmlStringEncoding(htmlString);
-                // UTF-16 is rewritten as UTF-8 for the rendering engine.
-                if (encoding == System.Text.Encoding.Unicode)
-                {
-                    encoding = System.Text.Encoding.UTF8;
-                }
-
-                tmpFilePath = GetTmpFileName("html");
-
-                // Try to keep directory path
-                String _dir= System.IO.Path.GetDirectoryName(filePath);
-                if (!String.IsNullOrEmpty(_dir))
-                {
-                    tmpFilePath = Path.Combine(_dir, Path.GetFileName(tmpFilePath));
-                }
-
-                using (StreamWriter writer = new System.IO.StreamWriter(tmpFilePath, false, encoding))
-                {
-                    writer.Write(htmlString);
-                    writer.Flush();
-                }
+                encoding = System.Text.Encoding.UTF8;
             }
-            catch
+
+            tmpFilePath = GetTmpFileName("html");
+
+            // Try to keep directory path
+            String _dir= System.IO.Path.GetDirectoryName(filePath);
+            if (!String.IsNullOrEmpty(_dir))
             {
-                throw;
+                tmpFilePath = Path.Combine(_dir, Path.GetFileName(tmpFilePath));
+            }
+
+            using (StreamWriter writer = new System.IO.StreamWriter(tmpFilePath, false, encoding))
+            {
+                writer.Write(htmlString);
+                writer.Flush();
             }
             return tmpFilePath;
         }

@@ -23,21 +23,13 @@ namespace Zaltenor.SmartFormats.Mergers
             // Create the bit images
             for (int i = 0; i < 2; i++)
             {
-                // A load failure is passed on.
-                try
+                if ((docs[i].Status & ConvDataState.Stream) != 0)
                 {
-                    if ((docs[i].Status & ConvDataState.Stream) != 0)
-                    {
-                        img[i] = new Metafile(docs[i].Stream);
-                    }
-                    else
-                    {
-                        img[i] = new Metafile(docs[i].FileName);
-                    }
+                    img[i] = new Metafile(docs[i].Stream);
                 }
-                catch
+                else
                 {
-                    throw;
+                    img[i] = new Metafile(docs[i].FileName);
                 }
             }
 
@@ -56,7 +48,6 @@ namespace Zaltenor.SmartFormats.Mergers
 
             g = Graphics.FromImage(metaFile);
 
-            var header = metaFile.GetMetafileHeader();
             g.PageUnit = GraphicsUnit.Pixel;
             g.SetClip(rc);
             g.FillRectangle(Brushes.White, rc);
@@ -72,8 +63,8 @@ namespace Zaltenor.SmartFormats.Mergers
             // The first call gets the size, the second copies the EMF bytes into a buffer of that
             // size.
             var sz = Win32NativeMethods.GetEnhMetaFileBits(emf, 0, null);
-            var buffer = new byte[(long)sz];
-            var sz2 = Win32NativeMethods.GetEnhMetaFileBits(emf, sz, buffer);
+            var buffer = new byte[sz];
+            Win32NativeMethods.GetEnhMetaFileBits(emf, sz, buffer);
             var file = new MemoryStream((int)sz);
 
             file.Write(buffer, 0, (int)sz);
@@ -83,9 +74,7 @@ namespace Zaltenor.SmartFormats.Mergers
             img[0].Dispose();
             img[1].Dispose();
 
-            IConvData result = ConvData.CreateFromStream(file);
-
-            return result;
+            return ConvData.CreateFromStream(file);
         }
     }
 }
