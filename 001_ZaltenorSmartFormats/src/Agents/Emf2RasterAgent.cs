@@ -27,7 +27,7 @@ namespace Zaltenor.SmartFormats.Agents
         {
             get
             {
-                // Weight 5, against 0 or 1 for the other agents shown here.
+                // Weight 5, against 0 or 1 for the other agents.
                 return 5;
             }
         }

@@ -24,7 +24,7 @@ namespace Zaltenor.SmartFormats.Agents
 
         public int Weight
         {
-            // Weight 0, the lowest value among the agents shown here.
+            // Weight 0, the lowest value among the agents.
             get { return 0; }
         }
 
