@@ -84,12 +84,12 @@ namespace Zaltenor.SmartFormats.Converters
                     // Output is written as UTF-8, whatever encoding the input had.
                     var htmltxt = doc.documentElement.outerText;
                     {
-                        var ditem = new MemoryStream();
+                        var mem = new MemoryStream();
                         {
-                            var writer = new StreamWriter(ditem, Encoding.UTF8);
+                            var writer = new StreamWriter(mem, Encoding.UTF8);
                             writer.Write(htmltxt);
                             writer.Flush();
-                            ret = ConvData.CreateFromStream(ditem);
+                            ret = ConvData.CreateFromStream(mem);
                         }
                     }
                 }

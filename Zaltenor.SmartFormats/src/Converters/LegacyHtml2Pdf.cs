@@ -53,7 +53,7 @@ namespace Zaltenor.SmartFormats.Converters
         /// Writes the stream to a UTF-16 temp file, then passes it through htmlFileFromFile, which
         /// re-encodes it and returns a second temp file; the first one is deleted.
         /// </summary>
-        private string htmlElementFromStream(Stream htmlStream)
+        private string htmlFileFromStream(Stream htmlStream)
         {
             string htmlString;
             using (System.IO.StreamReader reader = new System.IO.StreamReader(htmlStream))
@@ -129,7 +129,7 @@ namespace Zaltenor.SmartFormats.Converters
             else
             {
                 // HTML element from stream filtering; its temp file is held as the file's is
-                string htmlFilePath = htmlElementFromStream(data.Stream);
+                string htmlFilePath = htmlFileFromStream(data.Stream);
                 holdFile = ConvData.HoldFile(htmlFilePath);
                 element = new HtmlToPdfElement(margins * 4, 0, new Uri(htmlFilePath).ToString());
             }

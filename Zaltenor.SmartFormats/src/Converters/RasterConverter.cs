@@ -53,12 +53,12 @@ namespace Zaltenor.SmartFormats.Converters
 		/// </summary>
 		public override IConvData Convert( IConvData data )
 		{	
-			System.IO.MemoryStream output_file = new System.IO.MemoryStream();
+			System.IO.MemoryStream output_stream = new System.IO.MemoryStream();
 			ImageProcessor.Load( data );
 			HandleProperties();
-			ImageProcessor.Save( output_file );
+			ImageProcessor.Save( output_stream );
 
-			return ConvData.CreateFromStream( output_file );
+			return ConvData.CreateFromStream( output_stream );
 		}
 
 		protected void HandleProperties()
