@@ -43,70 +43,70 @@ internal sealed class LocalizedResources {
         resourceCulture = value;
     }
     
-    internal static global::System.Drawing.Bitmap GetImage01() {
+    internal static global::System.Drawing.Bitmap GetAbout() {
         object obj = GetResourceManager().GetObject("About", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static string GetText01() {
+    internal static string GetAboutText() {
         return GetResourceManager().GetString("AboutText", resourceCulture);
     }
     
-    internal static string GetText02() {
+    internal static string GetApplicationRenderTitle() {
         return GetResourceManager().GetString("Application_Render_Title", resourceCulture);
     }
     
-    internal static global::System.Drawing.Bitmap GetImage02() {
+    internal static global::System.Drawing.Bitmap GetAttachedDocuments() {
         object obj = GetResourceManager().GetObject("AttachedDocuments", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage03() {
+    internal static global::System.Drawing.Bitmap GetAttachment() {
         object obj = GetResourceManager().GetObject("Attachment", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage04() {
+    internal static global::System.Drawing.Bitmap GetCopy() {
         object obj = GetResourceManager().GetObject("Copy", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage05() {
+    internal static global::System.Drawing.Bitmap GetCut() {
         object obj = GetResourceManager().GetObject("Cut", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage06() {
+    internal static global::System.Drawing.Bitmap GetExpandHeaders() {
         object obj = GetResourceManager().GetObject("ExpandHeaders", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage07() {
+    internal static global::System.Drawing.Bitmap GetFitCenter() {
         object obj = GetResourceManager().GetObject("FitCenter", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage08() {
+    internal static global::System.Drawing.Bitmap GetFitHeight() {
         object obj = GetResourceManager().GetObject("FitHeight", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage09() {
+    internal static global::System.Drawing.Bitmap GetFitWidth() {
         object obj = GetResourceManager().GetObject("FitWidth", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage10() {
+    internal static global::System.Drawing.Bitmap GetGoToLine() {
         object obj = GetResourceManager().GetObject("GoToLine", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static global::System.Drawing.Bitmap GetImage11() {
+    internal static global::System.Drawing.Bitmap GetHtmlConvert() {
         object obj = GetResourceManager().GetObject("HtmlConvert", resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
     
-    internal static string GetText03() {
+    internal static string GetImageHadToBeScaled() {
         return GetResourceManager().GetString("Image_Had_To_Be_Scaled", resourceCulture);
     }
     
@@ -122,15 +122,15 @@ internal sealed class LocalizedResources {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776458), resourceCulture);
     }
     
-    internal static string GetText07() {
+    internal static string GetHtmlTemplate() {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776502), resourceCulture);
     }
     
-    internal static string GetText08() {
+    internal static string GetPropertiesFileName() {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776481), resourceCulture);
     }
     
-    internal static string GetText09() {
+    internal static string GetMinimumLibraryVersion() {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776386), resourceCulture);
     }
     
@@ -174,7 +174,7 @@ internal sealed class LocalizedResources {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776307), resourceCulture);
     }
     
-    internal static string GetText15() {
+    internal static string GetUpdaterFileName() {
         return GetResourceManager().GetString(global::Strings.StringTable.GetString(1497776221), resourceCulture);
     }
 }

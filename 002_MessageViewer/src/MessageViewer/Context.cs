@@ -192,7 +192,7 @@ namespace MessageViewer
 				// An older library than the required version stops start-up with an error dialog.
 				// A malformed version string throws and ends in the crash report.
 				System.Version libVer = new System.Version(_mvcom_lib.Version);
-				System.Version appVer = new System.Version(LocalizedResources.GetText09());
+				System.Version appVer = new System.Version(LocalizedResources.GetMinimumLibraryVersion());
 				if (libVer < appVer)
 				{
 					throw new ErrorDialogException(MessageViewer.Localizer.ErrMVCOMWrongVersion);

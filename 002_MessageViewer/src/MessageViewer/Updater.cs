@@ -27,7 +27,7 @@ namespace MessageViewer
     public static string UpdateLauncher
     {
       get
-      { return Path.Combine(Folder.GetApplicationFolder(), LocalizedResources.GetText15()); }
+      { return Path.Combine(Folder.GetApplicationFolder(), LocalizedResources.GetUpdaterFileName()); }
     }
 
     /// <summary>

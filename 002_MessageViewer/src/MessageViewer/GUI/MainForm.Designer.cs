@@ -173,7 +173,7 @@ namespace MessageViewer.GUI
             // 
             this.barButtonItemOpen.Caption = ((string)(resources.GetObject("barButtonItemOpen.Caption")));
             this.barButtonItemOpen.CategoryGuid = new System.Guid("0e9d88a0-38b6-4abb-9a55-96f90f9ce6a8");
-            this.barButtonItemOpen.Glyph = ((System.Drawing.Image)(LocalizedResources.GetImage07()));
+            this.barButtonItemOpen.Glyph = ((System.Drawing.Image)(LocalizedResources.GetFitCenter()));
             this.barButtonItemOpen.Id = 24;
             this.barButtonItemOpen.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.O | System.Windows.Forms.Keys.Control));
             this.barButtonItemOpen.Name = "barButtonItemOpen";
@@ -184,7 +184,7 @@ namespace MessageViewer.GUI
             this.barButtonItemPrint.Caption = ((string)(resources.GetObject("barButtonItemPrint.Caption")));
             this.barButtonItemPrint.CategoryGuid = new System.Guid("0e9d88a0-38b6-4abb-9a55-96f90f9ce6a8");
             this.barButtonItemPrint.Enabled = false;
-            this.barButtonItemPrint.Glyph = ((System.Drawing.Image)(LocalizedResources.GetImage08()));
+            this.barButtonItemPrint.Glyph = ((System.Drawing.Image)(LocalizedResources.GetFitHeight()));
             this.barButtonItemPrint.Id = 17;
             this.barButtonItemPrint.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.P | System.Windows.Forms.Keys.Control));
             this.barButtonItemPrint.Name = "barButtonItemPrint";
@@ -211,7 +211,7 @@ namespace MessageViewer.GUI
             // 
             this.barButtonOpen.Caption = ((string)(resources.GetObject("barButtonOpen.Caption")));
             this.barButtonOpen.CategoryGuid = new System.Guid("1b21f5a0-7e7e-44c6-8322-3bdc7dc194eb");
-            this.barButtonOpen.Glyph = ((System.Drawing.Image)(LocalizedResources.GetImage11()));
+            this.barButtonOpen.Glyph = ((System.Drawing.Image)(LocalizedResources.GetHtmlConvert()));
             this.barButtonOpen.Id = 29;
             this.barButtonOpen.Name = "barButtonOpen";
             this.barButtonOpen.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonOpen_ItemClick);

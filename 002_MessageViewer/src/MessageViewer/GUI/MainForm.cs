@@ -54,7 +54,7 @@ namespace MessageViewer.GUI
         /// Whether this file exists decides, in LoadSettings, between restoring the saved window
         /// state and first-run defaults.
         /// </summary>
-        private static string _properties_file = Path.Combine(Folder.DataFolder, LocalizedResources.GetText08());
+        private static string _properties_file = Path.Combine(Folder.DataFolder, LocalizedResources.GetPropertiesFileName());
 
         public string Caption
         {

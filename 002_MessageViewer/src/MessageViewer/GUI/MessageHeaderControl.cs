@@ -234,7 +234,7 @@ namespace MessageViewer.GUI
         {
             get
             {
-                return LocalizedResources.GetText07();
+                return LocalizedResources.GetHtmlTemplate();
             }
         }
 
@@ -588,7 +588,7 @@ namespace MessageViewer.GUI
 
                 if (!File.Exists(path))
                 {
-                    FileIcon.Save(ext, path, LocalizedResources.GetImage02());
+                    FileIcon.Save(ext, path, LocalizedResources.GetAttachedDocuments());
                 }
 
             }
