@@ -74,28 +74,15 @@ namespace MessageViewer.GUI
         private string GetFrom(MailItem mail)
         {
             string from = string.Empty;
-            string fromAddress = string.Empty;
+            string fromName = string.Empty;
 
             IMailProperty prop = null;
 
             MailProperties headerProps = mail.HeaderProperties;
-            prop = headerProps.ItemByTag((PropTags)4325407);
+            prop = headerProps.ItemByTag(PropTags.PR_SENT_REPRESENTING_NAME_W);
             if(prop == null)
             {
-                prop = headerProps.ItemByTag((PropTags)203030559);
-            }
-            if (prop != null)
-            {
-                fromAddress = prop.Value;
-                ReleaseComObjectAllRef(prop);
-                prop = null;
-            }
-
-            string fromName = string.Empty;
-            prop = headerProps.ItemByTag((PropTags)6619167);
-            if (prop == null)
-            {
-                prop = headerProps.ItemByTag((PropTags)203358239);
+                prop = headerProps.ItemByTag(PropTags.PR_SENDER_NAME_W);
             }
             if (prop != null)
             {
@@ -104,11 +91,24 @@ namespace MessageViewer.GUI
                 prop = null;
             }
 
-            MailAddressType addressType = MailAddressType.SMTP;
-            prop = headerProps.ItemByTag((PropTags)6553631);
+            string fromAddress = string.Empty;
+            prop = headerProps.ItemByTag(PropTags.PR_SENT_REPRESENTING_EMAIL_ADDRESS_W);
             if (prop == null)
             {
-                prop = headerProps.ItemByTag((PropTags)203292703);
+                prop = headerProps.ItemByTag(PropTags.PR_SENDER_EMAIL_ADDRESS_W);
+            }
+            if (prop != null)
+            {
+                fromAddress = prop.Value;
+                ReleaseComObjectAllRef(prop);
+                prop = null;
+            }
+
+            MailAddressType addressType = MailAddressType.SMTP;
+            prop = headerProps.ItemByTag(PropTags.PR_SENT_REPRESENTING_ADDRTYPE_W);
+            if (prop == null)
+            {
+                prop = headerProps.ItemByTag(PropTags.PR_SENDER_ADDRTYPE_W);
             }
             if (prop != null)
             {
@@ -121,8 +121,8 @@ namespace MessageViewer.GUI
                 prop = null;
             }
             MailAddress f = new MailAddress(
-                fromAddress,
                 fromName,
+                fromAddress,
                 addressType);
 
             from = f.ToString();
@@ -183,15 +183,13 @@ namespace MessageViewer.GUI
             string recipTo = _PrepareRecipientsList(mail.To);
             string recipCc = _PrepareRecipientsList(mail.CC);
 
-            string html = _PrepareHtml(
+            return _PrepareHtml(
                 mail.Subject, 
                 mail.From,
                 mail.SubmitTime,
                 recipTo,
                 recipCc,
                 attTable);
-
-            return html;
         }
 
         public void Clear()
@@ -375,25 +373,25 @@ namespace MessageViewer.GUI
         bool _SetActiveAttachment(HtmlElement element)
         {
             _active_attachment = -1;
-            bool r = false;
+            bool found = false;
             if (element != null && element.Id != null && (element.Id != string.Empty))
             {
-                Regex dd = new Regex("^attdiv.*$");
-                Match m1 = dd.Match(element.Id);
-                if (m1.Success)
+                Regex idPattern = new Regex("^attdiv.*$");
+                Match idMatch = idPattern.Match(element.Id);
+                if (idMatch.Success)
                 {
-                    Regex dvb = new Regex("(\\d+)");
-                    string oto = element.OuterHtml;
-                    Match matchdvb = dvb.Match(oto);
-                    if (matchdvb.Success)
+                    Regex indexPattern = new Regex("(\\d+)");
+                    string outerHtml = element.OuterHtml;
+                    Match indexMatch = indexPattern.Match(outerHtml);
+                    if (indexMatch.Success)
                     {
-                        string iix = matchdvb.Groups[1].Value;
-                        _active_attachment = int.Parse(iix);
-                        r = true;
+                        string indexText = indexMatch.Groups[1].Value;
+                        _active_attachment = int.Parse(indexText);
+                        found = true;
                     }
                 }
             }
-            return r;
+            return found;
         }
 
         void htmlViewer_DragAndDropBegin(object sender, HtmlElement activeelement)
@@ -433,9 +431,9 @@ namespace MessageViewer.GUI
             {
                 if (_CheckAttachmentOpen())
                 {
-                    string Directory = TempFolder.GetTempFolder();
-                    string str2 = Mail.SaveAttachment(this.MailItem, this._active_attachment, Directory);
-                    Exec.Open(str2);
+                    string folder = TempFolder.GetTempFolder();
+                    string path = Mail.SaveAttachment(this.MailItem, this._active_attachment, folder);
+                    Exec.Open(path);
                 }
             }
             catch (Win32Exception e)
@@ -465,9 +463,9 @@ namespace MessageViewer.GUI
             {
                 if (_CheckAttachmentOpen())
                 {
-                    string Directory = TempFolder.GetTempFolder();
-                    string str2 = Mail.SaveAttachment(this.MailItem, this._active_attachment, Directory);
-                    Exec.OpenWith(str2);
+                    string folder = TempFolder.GetTempFolder();
+                    string path = Mail.SaveAttachment(this.MailItem, this._active_attachment, folder);
+                    Exec.OpenWith(path);
                 }
             }
             catch (Win32Exception e)
