@@ -268,7 +268,7 @@ namespace MessageViewer.GUI
             this.barButtonItemExit.CategoryGuid = new System.Guid("0e9d88a0-38b6-4abb-9a55-96f90f9ce6a8");
             this.barButtonItemExit.Id = 15;
             this.barButtonItemExit.Name = "barButtonItemExit";
-            this.barButtonItemExit.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItemClose_ItemClick);
+            this.barButtonItemExit.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItemExit_ItemClick);
             // 
             // barSubItemView
             // 

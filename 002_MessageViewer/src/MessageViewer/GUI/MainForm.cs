@@ -143,7 +143,7 @@ namespace MessageViewer.GUI
         {
             var needClose = false;
             // The printing and closeAfterPrint pair is only read or written under this lock, here,
-            // in WndProc and in barButtonItemClose_ItemClick.
+            // in WndProc and in barButtonItemExit_ItemClick.
             lock (this)
             {
                 printing = true;
@@ -195,7 +195,7 @@ namespace MessageViewer.GUI
                 // The layout version is set before the handler is attached. A stored layout whose
                 // version differs raises LayoutUpgrade, which resets the main menu.
                 barManager1.LayoutVersion = MessageViewer.Properties.Settings.Default.LayoutVersion;
-                barManager1.LayoutUpgrade += new DevExpress.Utils.LayoutUpgradeEventHandler(_LayoutUpgadeEventHandler);
+                barManager1.LayoutUpgrade += new DevExpress.Utils.LayoutUpgradeEventHandler(_LayoutUpgradeEventHandler);
 
                 // With no settings file the form opens centred and maximized, and the view flags
                 // keep their designer values (HTML).
@@ -336,7 +336,7 @@ namespace MessageViewer.GUI
             barButtonItemBuyNow.Enabled = !registered;
         }
 
-        private void _LayoutUpgadeEventHandler(object sender, DevExpress.Utils.LayoutUpgradeEventArgs e)
+        private void _LayoutUpgradeEventHandler(object sender, DevExpress.Utils.LayoutUpgradeEventArgs e)
         {
             // Drops stored main-menu customizations so the menu matches the designed links after a
             // layout version change.
@@ -386,7 +386,7 @@ namespace MessageViewer.GUI
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void barButtonItemClose_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        private void barButtonItemExit_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             // The designer wires the Exit item to this handler. While a print is running, the exit
             // is deferred until Print finishes.
@@ -427,7 +427,7 @@ namespace MessageViewer.GUI
         {
             // Enter only without modifiers. The editor text is copied into the bar item first, so
             // the item holds what was typed.
-            if (Keys.Return == e.KeyCode && e.Modifiers == 0)
+            if (Keys.Return == e.KeyCode && e.Modifiers == Keys.None)
             {
                 this.barManager1.ActiveEditItemLink.EditValue = this.barManager1.ActiveEditor.Text;
                 var text = this.barManager1.ActiveEditor.Text;
@@ -517,7 +517,7 @@ namespace MessageViewer.GUI
             // The path is reset on every drag entry. Only a single dropped file that IsMessageFile
             // accepts is remembered. Several files or another file type leave it empty.
             _drop_file_path = string.Empty;
-            var files = e.Data.GetData("FileDrop") as string[];
+            var files = e.Data.GetData(DataFormats.FileDrop) as string[];
             if (null != files && 1 == files.Length && Helpers.Mail.IsMessageFile(files[0]))
             {
                 _drop_file_path = files[0];

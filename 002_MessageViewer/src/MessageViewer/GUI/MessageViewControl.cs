@@ -92,19 +92,19 @@ namespace MessageViewer.GUI
             {
                 return;
             }
-            WaitForm mf = null;
+            WaitForm waitForm = null;
             if (!dialog)
             {
-                mf = new WaitForm();
-                mf.Text = Localizer.Form_MainForm_Printing;
-                mf.Show();
+                waitForm = new WaitForm();
+                waitForm.Text = Localizer.Form_MainForm_Printing;
+                waitForm.Show();
             }
 
             // The formats are put back and the wait form closed even when the print fails.
             try
             {
-                Version osvesrion = new Version(6, 1); // win7
-                if (Environment.OSVersion.Version >= osvesrion &&
+                Version windows7 = new Version(6, 1); // win7
+                if (Environment.OSVersion.Version >= windows7 &&
                     (MailItem.GetProperBodyType() != (int)BodyType.btRTF || PlainTextBody))
                 {
                     MailPrinter.PrintMail(axMessageViewerCtl, MailItem, dialog, PlainTextBody, TransportHeader);
@@ -130,8 +130,8 @@ namespace MessageViewer.GUI
             }
             finally
             {
-                if (mf != null)
-                    mf.Close();
+                if (waitForm != null)
+                    waitForm.Close();
             }
         }
 
