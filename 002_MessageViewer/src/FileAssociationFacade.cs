@@ -30,7 +30,6 @@ internal sealed class FileAssociationFacade : IFileAssociation
 	/// </summary>
 	public bool IsAssociated(string exePath, string ext)
 	{
-		bool isAssociated = false;
 		try
 		{
 			return m_fileAssociation.IsAssociated(exePath, ext);
@@ -39,7 +38,7 @@ internal sealed class FileAssociationFacade : IFileAssociation
 		{
 			Watcher.ShowError(exception);
 		}
-		return isAssociated;
+		return false;
 	}
 	/// <summary>
 	/// Failures are shown to the user and not rethrown.

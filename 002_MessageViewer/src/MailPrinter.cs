@@ -59,7 +59,7 @@ internal sealed class MailPrinter
 	/// </summary>
 	/// <param name="_AxMessageViewerCtl">The viewer control that prints</param>
 	public static void PrintMail(AxMVCOM.AxMessageViewerCtl _AxMessageViewerCtl,MVCOM.MailItem mailItem,
-		bool printprereview, bool outlookSanitize,bool expandHeaders)
+		bool printPreview, bool outlookSanitize,bool expandHeaders)
 	{
 		string folder = String.Empty;
 		// Build HTML for main window
@@ -97,7 +97,7 @@ internal sealed class MailPrinter
 		}
 
 		// now preview
-		PrintBrowser browser = new PrintBrowser(folder,printprereview,_AxMessageViewerCtl);
+		PrintBrowser browser = new PrintBrowser(folder,printPreview,_AxMessageViewerCtl);
 		browser.Url = new Uri(sAssembled);
 		// Pumps messages so the page can load. The loop ends only when OnDocumentCompleted sets
 		// isDone.
@@ -170,9 +170,9 @@ internal sealed class MailPrinter
 		string tempName = Path.GetFileNameWithoutExtension(contentFile);
 		string directory = Path.GetDirectoryName(contentFile);
 
-		// Sanitizing forces type 0, so the body is converted instead of scanned for cid
+		// Sanitizing forces plain text, so the body is converted instead of scanned for cid
 		// references.
-		int bodyType = outlooksanitize? 0 : item.GetProperBodyType();
+		int bodyType = outlooksanitize? (int)MVCOM.BodyType.btText : item.GetProperBodyType();
 		string htmlBody = item.GetBody(bodyType);
 		if (expandHeaders)
 		{
@@ -182,7 +182,7 @@ internal sealed class MailPrinter
 			GetFactory(); // JIT convert in case it's not ready
 			htmlBody = _convert.ConvertString(hdrs,"highlight","formatmail");
 		}
-		else if (bodyType == 0)
+		else if (bodyType == (int)MVCOM.BodyType.btText)
 		{
 			// just convert
 			GetFactory(); // JIT convert in case it's not ready

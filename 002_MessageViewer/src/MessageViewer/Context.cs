@@ -212,7 +212,7 @@ namespace MessageViewer
 				}
 				finally
 				{
-					((IDisposable)m).Dispose();
+					m.Dispose();
 				}
 			}
 

@@ -39,7 +39,7 @@ namespace MessageViewer
 		public static readonly string Form_MainForm_Menu_Help_About = "&About";
 		public static readonly string Form_MainForm_Menu_Help_BuyNow = "&Buy now";
 		public static readonly string Form_MainForm_Menu_Help_Registration = "&Registration...";
-		public static readonly string Form_MainForm_Menu_Help_StartLoging = "Start &logging";
+		public static readonly string Form_MainForm_Menu_Help_StartLogging = "Start &logging";
 		public static readonly string Form_MainForm_Menu_Help_OpenLogFile = "Open log &file";
 		public static readonly string Form_MainForm_Menu_Help_CheckUpdateNow = "Check for &updates now";
 		public static readonly string Form_MainForm_Menu_Help_ConfigureUpdate = "&Configure updates...";

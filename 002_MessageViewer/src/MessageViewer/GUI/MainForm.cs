@@ -322,7 +322,7 @@ namespace MessageViewer.GUI
             barButtonItemAbout.Caption = Localizer.Form_MainForm_Menu_Help_About;
             barButtonItemBuyNow.Caption = Localizer.Form_MainForm_Menu_Help_BuyNow;
             barButtonItemRegistration.Caption = Localizer.Form_MainForm_Menu_Help_Registration;
-            barCheckItemStartLogging.Caption = Localizer.Form_MainForm_Menu_Help_StartLoging;
+            barCheckItemStartLogging.Caption = Localizer.Form_MainForm_Menu_Help_StartLogging;
             barButtonItemOpenLogFile.Caption = Localizer.Form_MainForm_Menu_Help_OpenLogFile;
             barButtonItemCheckUpdateNow.Caption = Localizer.Form_MainForm_Menu_Help_CheckUpdateNow;
             barButtonItemConfigureUpdate.Caption = Localizer.Form_MainForm_Menu_Help_ConfigureUpdate;
