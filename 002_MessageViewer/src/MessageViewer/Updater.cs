@@ -255,10 +255,9 @@ namespace MessageViewer
 
           if (null != rk)
           {
-            object isauto = opt;
             // Stored as a DWORD so that _CheckCalvirexUpdaterOption, which accepts only an int, can
             // read it back.
-            rk.SetValue("CheckPeriodically", isauto, RegistryValueKind.DWord);
+            rk.SetValue("CheckPeriodically", opt, RegistryValueKind.DWord);
             rk.Close();
           }
         }
@@ -363,15 +362,13 @@ namespace MessageViewer
 
     static string _InitHeader()
     {
-      string res =
+      return
       "===========" + Environment.NewLine +
       System.Windows.Forms.Application.ProductName +
-      " v." + System.Windows.Forms.Application.ProductVersion.ToString() + Environment.NewLine +
+      " v." + System.Windows.Forms.Application.ProductVersion + Environment.NewLine +
       "===========" + Environment.NewLine + Environment.NewLine +
       _GenerateSystemInfo() + Environment.NewLine + Environment.NewLine +
       "===========" + Environment.NewLine + Environment.NewLine;
-
-      return res;
     }
 
     static string _GenerateSystemInfo()
@@ -409,15 +406,15 @@ namespace MessageViewer
     static string _GetCultureInfo()
     {
       StringBuilder cli = new StringBuilder();
-      System.Globalization.CultureInfo xx = System.Globalization.CultureInfo.CurrentCulture;
+      System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
       cli.Append("Culture: ");
-      cli.Append(xx.Name);
+      cli.Append(culture.Name);
       cli.Append("  ");
-      cli.Append(xx.EnglishName);
+      cli.Append(culture.EnglishName);
       cli.Append("  ");
-      cli.Append(xx.DisplayName);
+      cli.Append(culture.DisplayName);
       cli.Append("  ");
-      cli.Append(xx.NativeName);
+      cli.Append(culture.NativeName);
       cli.Append(Environment.NewLine);
 
       return cli.ToString();
@@ -522,11 +519,11 @@ namespace MessageViewer
       output.Append(Environment.NewLine);
       output.Append(SystemInfo);
 
-      MessageViewer.GUI.CrashForm result = new MessageViewer.GUI.CrashForm();
-      result.Text = output.ToString();      
+      MessageViewer.GUI.CrashForm crashForm = new MessageViewer.GUI.CrashForm();
+      crashForm.Text = output.ToString();      
       // Opened without a modal loop, so this call returns at once while the crash window stays
       // open.
-      result.Show();
+      crashForm.Show();
     }
 
     /// <summary>
