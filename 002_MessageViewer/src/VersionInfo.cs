@@ -31,19 +31,19 @@ sealed class VersionInfo
 		msDateReleased = dateReleased;
 		msDownloadURL = downloadURL;
 	}
-	public Version GetFirstVersion()
+	public Version GetDownloadedVersion()
 	{
 		return moDownloaded;
 	}
-	public Version GetSecondVersion()
+	public Version GetAvailableVersion()
 	{
 		return moAvailable;
 	}
-	public string GetFirstText()
+	public string GetDateReleased()
 	{
 		return msDateReleased;
 	}
-	public string GetSecondText()
+	public string GetDownloadURL()
 	{
 		return msDownloadURL;
 	}

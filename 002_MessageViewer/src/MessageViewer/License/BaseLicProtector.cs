@@ -61,7 +61,7 @@ namespace MessageViewer.License {
         private void doDispose(bool disposing) {
             if (_Disposed) {
                 // already disposed
-                return; ;
+                return;
             }
 
             try {

@@ -129,26 +129,26 @@ namespace MessageViewer.License
 				Deactivate();
 				try
 				{
-					string commonAppDataFolder = System.Environment.GetFolderPath(
+					string appDataFolder = System.Environment.GetFolderPath(
 						System.Environment.SpecialFolder.ApplicationData);
-					string logFile = Path.Combine(commonAppDataFolder,
+					string logFolder = Path.Combine(appDataFolder,
 						@"Zaltenor LLC\" + LocalizedResources.GetText12() + @"\QlmLog");
-					if (!Directory.Exists(logFile))
+					if (!Directory.Exists(logFolder))
 					{
-						Directory.CreateDirectory(logFile);
+						Directory.CreateDirectory(logFolder);
 					}
-					string strFileName = Path.Combine(logFile, "QlmLog.txt");
+					string strFileName = Path.Combine(logFolder, "QlmLog.txt");
 					// Appends, so earlier deactivation logs are kept; any failure writing the file
 					// is ignored.
 					using (FileStream fileStream = System.IO.File.Open(strFileName,
 						FileMode.Append, FileAccess.Write))
 					{
-						using (StreamWriter m_streamWriter = new StreamWriter(fileStream,
+						using (StreamWriter writer = new StreamWriter(fileStream,
 							Encoding.UTF8))
 						{
 							foreach (string info in _infos)
 							{
-								m_streamWriter.WriteLine(info);
+								writer.WriteLine(info);
 							}
 						}
 					}
