@@ -3,8 +3,8 @@
 # Builds it first when it is not built or its sources changed; runs under Xvfb when there is no display.
 set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
-exe="$root/002_MessageViewer/bin/Release/net48/MessageViewer.exe"
-if [ ! -f "$exe" ] || [ -n "$(cd "$root" && find Zaltenor.SmartFormats 002_MessageViewer stubs \( -name bin -o -name obj \) -prune -o -type f -newer "$exe" -print -quit)" ]; then
+exe="$root/MessageViewer/bin/Release/net48/MessageViewer.exe"
+if [ ! -f "$exe" ] || [ -n "$(cd "$root" && find Zaltenor.SmartFormats MessageViewer stubs \( -name bin -o -name obj \) -prune -o -type f -newer "$exe" -print -quit)" ]; then
 	(cd "$root" && dotnet build MessageViewer.sln -c Release >&2)
 fi
 export MONO_IOMAP=all MONO_BROWSER_ENGINE=webkit
