@@ -36,15 +36,7 @@ namespace Winnovative.PdfCreator
         public RectangleF EndPageBounds { get; private set; }
     }
 
-    public abstract class ElementsRenderer
-    {
-        public AddElementResult AddElement(PageElement element)
-        {
-            return element.Render((PdfPage)this);
-        }
-    }
-
-    public class PdfPage : ElementsRenderer
+    public class PdfPage
     {
         internal PdfPage(Document document, PdfSharpCore.Pdf.PdfPage page, Margins margins)
         {
@@ -58,6 +50,11 @@ namespace Winnovative.PdfCreator
         internal PdfSharpCore.Pdf.PdfPage Page { get; private set; }
 
         internal Margins Margins { get; private set; }
+
+        public AddElementResult AddElement(PageElement element)
+        {
+            return element.Render(this);
+        }
 
         internal float ContentWidth
         {
